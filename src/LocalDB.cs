@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LitJsonX;
+using LitJson;
 
 /// <summary>
 /// Static store for the game's save data. Every update method writes the in-memory field and its
