@@ -1,6 +1,7 @@
-// Stand-in for Unity's input, time and log (UnityEngine), and for the host that runs the frames:
+// Stand-in for Unity's input, time, log and language (UnityEngine), and for the host that runs the frames:
 // not the engine, only the members the game's scripts call.
 using System;
+using System.Globalization;
 using System.Linq;
 
 namespace UnityEngine
@@ -32,6 +33,31 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key)
 		{
 			return keysDown.Contains(key);
+		}
+	}
+
+	public enum SystemLanguage
+	{
+		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
+		Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
+		Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian,
+		Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified,
+		ChineseTraditional, Unknown
+	}
+
+	public static class Application
+	{
+		/// <summary>
+		/// The language of this machine's UI culture, Unknown where none fits.
+		/// </summary>
+		public static SystemLanguage systemLanguage
+		{
+			get
+			{
+				SystemLanguage language;
+				string name = new CultureInfo(CultureInfo.CurrentUICulture.TwoLetterISOLanguageName).EnglishName;
+				return Enum.TryParse(name, out language) ? language : SystemLanguage.Unknown;
+			}
 		}
 	}
 
