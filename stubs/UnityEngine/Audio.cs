@@ -26,11 +26,6 @@ namespace UnityEngine
 		public AudioRolloffMode rolloffMode { get; set; }
 		public bool isPlaying { get; private set; }
 
-		public void Play()
-		{
-			PlayDelayed(0f);
-		}
-
 		/// <summary>
 		/// A source counts as playing from the call on, its delay included.
 		/// </summary>
