@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 public sealed class NibiruHelper
@@ -59,6 +60,8 @@ public sealed class NibiruHelper
 	/// </summary>
 	private NibiruHelper()
 	{
+		// Set first: the listener's Awake asks for the instance while this constructor runs.
+		_instance = this;
 		try
 		{
 			AndroidJavaClass _class = new AndroidJavaClass("com.hlsdk.nibiru.NibiruHelper");
@@ -377,25 +380,25 @@ public class NibiruListener : MonoBehaviour
 	void onCombKeyEventStart(string data)
 	{
 		string[] array = data.Split(':');
-		OnCombKeyEventStartEvent(int.Parse(array[0]), array[1]);
+		OnCombKeyEventStartEvent?.Invoke(int.Parse(array[0]), array[1]);
 	}
 
 	void onCombKeyEventOver(string data)
 	{
 		string[] array = data.Split(':');
-		OnCombKeyEventOverEvent(int.Parse(array[0]), array[1]);
+		OnCombKeyEventOverEvent?.Invoke(int.Parse(array[0]), array[1]);
 	}
 
 	void onControllerKeyDown(string data)
 	{
 		string[] array = data.Split(':');
-		OnControllerKeyDownEvent(int.Parse(array[0]), int.Parse(array[1]));
+		OnControllerKeyDownEvent?.Invoke(int.Parse(array[0]), int.Parse(array[1]));
 	}
 
 	void onControllerKeyUp(string data)
 	{
 		string[] array = data.Split(':');
-		OnControllerKeyUpEvent(int.Parse(array[0]), int.Parse(array[1]));
+		OnControllerKeyUpEvent?.Invoke(int.Parse(array[0]), int.Parse(array[1]));
 	}
 
 	/// <summary>
@@ -404,12 +407,12 @@ public class NibiruListener : MonoBehaviour
 	void onLeftStickChanged(string data)
 	{
 		string[] array = data.Split(':');
-		OnLeftStickChangedEvent(int.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2]));
+		OnLeftStickChangedEvent?.Invoke(int.Parse(array[0]), float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture));
 	}
 
 	void onRightStickChanged(string data)
 	{
 		string[] array = data.Split(':');
-		OnRightStickChangedEvent(int.Parse(array[0]), float.Parse(array[1]), float.Parse(array[2]));
+		OnRightStickChangedEvent?.Invoke(int.Parse(array[0]), float.Parse(array[1], CultureInfo.InvariantCulture), float.Parse(array[2], CultureInfo.InvariantCulture));
 	}
 }

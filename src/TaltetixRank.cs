@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 using UnityEngine;
 using IceEngine;
@@ -33,7 +34,7 @@ public sealed class TaltetixRank
             {
                 TaltetixRankItem item = new TaltetixRankItem();
                 item.uid = udata[2];
-                item.score = float.Parse(data[i + 1].ToString());
+                item.score = System.Convert.ToSingle(data[i + 1], CultureInfo.InvariantCulture);
                 item.data = Base64Util.Decode(udata[1]);
                 item.countryCode = udata[0];
                 list.Add(item);
@@ -127,7 +128,7 @@ public sealed class TaltetixRank
 		postData.Add("a", "set");
 		postData.Add("id", TaltetixConf.appId.ToString());
 		postData.Add("tag", tag);
-		postData.Add("s", score.ToString());
+		postData.Add("s", score.ToString(CultureInfo.InvariantCulture));
 
 		TaltetixFacade facade = TaltetixFacade.Instance;
 		// The payload is base64-encoded so that a '$' inside it cannot shift the fields parseData

@@ -1,6 +1,7 @@
 // Stand-in for the Nibiru controller SDK on the device (Java class com.hlsdk.nibiru.NibiruHelper):
 // it keeps what the game sets, and its controller side lets the host play a controller.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using com.unity3d.player;
 
@@ -203,7 +204,7 @@ namespace com.hlsdk.nibiru
 		{
 			stickAxes[(player, left ? AXIS_X : AXIS_Z)] = x;
 			stickAxes[(player, left ? AXIS_Y : AXIS_RZ)] = y;
-			UnityPlayer.UnitySendMessage(LISTENER, left ? "onLeftStickChanged" : "onRightStickChanged", player + ":" + x + ":" + y);
+			UnityPlayer.UnitySendMessage(LISTENER, left ? "onLeftStickChanged" : "onRightStickChanged", player + ":" + x.ToString(CultureInfo.InvariantCulture) + ":" + y.ToString(CultureInfo.InvariantCulture));
 		}
 
 		public void Tilt(int player, int axis, double acceleration, double rotation)

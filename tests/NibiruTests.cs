@@ -1,4 +1,7 @@
 using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 using Sdk = com.hlsdk.nibiru.NibiruHelper;
@@ -14,6 +17,8 @@ public class NibiruTests
 		Assert.True(sdk.created);
 		Assert.Equal((96, 97, 19, 14), (NibiruHelper.KEYCODE_A, NibiruHelper.KEYCODE_B, NibiruHelper.KEYCODE_UP, NibiruHelper.AXIS_RZ));
 		Assert.Equal(Sdk.KEYCODE_DOWN_RIGHT, NibiruHelper.KEYCODE_DOWN_RIGHT);
+		// The listener the first access creates holds this same helper, not a second one.
+		Assert.Same(helper, typeof(NibiruListener).GetField("_helper", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
 	}
 
 	[Fact]
@@ -52,6 +57,37 @@ public class NibiruTests
 		NibiruListener.OnLeftStickChangedEvent -= stick;
 		NibiruListener.OnCombKeyEventStartEvent -= comb;
 		Assert.Equal("down 0:102;stick 0:0.5:0;down 0:103;comb 0:fire;", seen);
+	}
+
+	[Fact]
+	public void CallbacksNeedNoHandlerAndReadDotsUnderADecimalCommaLocale()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		float seen = 0;
+		Action<int, float, float> stick = (player, x, y) => seen = x;
+		NibiruListener.OnLeftStickChangedEvent += stick;
+		CultureInfo.CurrentCulture = comma;
+		Console.SetError(log);
+		try
+		{
+			sdk.MoveStick(0, true, 0.5f, 0f);
+			sdk.MoveStick(0, false, 0.5f, 0f);
+			sdk.PressKey(0, NibiruHelper.KEYCODE_A);
+			sdk.ReleaseKey(0, NibiruHelper.KEYCODE_A);
+		}
+		finally
+		{
+			Console.SetError(error);
+			CultureInfo.CurrentCulture = culture;
+			NibiruListener.OnLeftStickChangedEvent -= stick;
+		}
+		Assert.Equal(0.5f, seen);
+		Assert.Equal("", log.ToString());
 	}
 
 	[Fact]
