@@ -10,19 +10,19 @@ public class Ornament : MonoBehaviour
 		enabled = false;
 
 		Transform parent = transform;
-		Transform tpo = parent.Find("Object002");
+		Transform meshChild = parent.Find("Object002");
 
-		if (tpo == null)
+		if (meshChild == null)
 		{
-			tpo = parent.Find("Object015");
+			meshChild = parent.Find("Object015");
 		}
 
-		float bound = tpo.GetComponent<MeshRenderer>().bounds.size.z * 0.5f;
+		float halfDepth = meshChild.GetComponent<MeshRenderer>().bounds.size.z * 0.5f;
 
 		for (int index = parent.childCount - 1; 0 <= index; index--)
 		{
 			// Each child is reset to (0,0,-half depth); depth 2 gives z -1.
-			parent.GetChild(index).localPosition = new Vector3(0f, 0f, -bound);
+			parent.GetChild(index).localPosition = new Vector3(0f, 0f, -halfDepth);
 		}
 	}
 }
