@@ -336,11 +336,11 @@ public class NibiruListener : MonoBehaviour
 				_instance = FindObjectOfType(typeof(NibiruListener)) as NibiruListener;
 				if (!_instance)
 				{
-					var _helper = new GameObject("_helper");
-					_instance = _helper.AddComponent<NibiruListener>();
+					var listenerObject = new GameObject("_helper");
+					_instance = listenerObject.AddComponent<NibiruListener>();
 					// Kept across scene loads so the pause, focus and quit hooks keep reaching the
 					// helper.
-					DontDestroyOnLoad(_helper);
+					DontDestroyOnLoad(listenerObject);
 				}
 			}
 			return _instance;
