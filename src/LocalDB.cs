@@ -171,17 +171,17 @@ public sealed class LocalDB
         maxSubLevel = PlayerPrefs.GetInt(SUB_LEVEL, 0);
 
         //重力感应开关
-        useGravitySensor = PlayerPrefs.GetInt(USE_GRAVITY, 1) > 0 ? true : false;
+        useGravitySensor = PlayerPrefs.GetInt(USE_GRAVITY, 1) > 0;
 
         int i = 0;
         int j = 0;
-        int m = 3; //三个场景
-        int n = 15; //每个场景15个关卡
+        int sceneCount = 3; //三个场景
+        int levelCount = 15; //每个场景15个关卡
         int levelStarValue = 0;
         totalStar = 0;
-        for (i = 0; i < m; i++)
+        for (i = 0; i < sceneCount; i++)
         {
-            for (j = 0; j < n; j++)
+            for (j = 0; j < levelCount; j++)
             {
                 //星级
                 levelStarValue = PlayerPrefs.GetInt(LEVEL_STAR + i + j, -1); //这里小一定要是小于0的，否则无法区别已解锁无星的那种情况
@@ -204,8 +204,7 @@ public sealed class LocalDB
                 totalScore += levelScore[i, j];
 
                 //主线关卡
-                levelStarValue = PlayerPrefs.GetInt(SLOT + i + j, 1);
-                if (levelStarValue > 0)
+                if (PlayerPrefs.GetInt(SLOT + i + j, 1) > 0)
                 {
                     levelFirstSlot[i, j] = true;
                 }
@@ -266,8 +265,7 @@ public sealed class LocalDB
         PlayerPrefs.SetInt("Scene" + 0, 1); //第一个是初始场景，所以解锁，否则可能导致出问题
         for (i = sceneUnlocked.Length - 1; i >= 0; i--)
         {
-            m = PlayerPrefs.GetInt("Scene" + i, 0);
-            if (m > 0)
+            if (PlayerPrefs.GetInt("Scene" + i, 0) > 0)
             {
                 sceneUnlocked[i] = true;
             }
@@ -401,17 +399,17 @@ public sealed class LocalDB
         isLoadAchieve = true;
         string id = string.Empty;
         bool isUnLock = false;
-        JsonData temp = null;
+        JsonData entry = null;
         // Throws if the JSON is malformed or if an entry lacks "id" or "state". isLoadAchieve has
         // already been set to true by then.
         List<JsonData> achieveArray = JsonMapper.ToObject<List<JsonData>>(achieveJson);
         for (int i = achieveArray.Count - 1; i >= 0; i--)
         {
-            temp = achieveArray[i];
-            if (temp != null)
+            entry = achieveArray[i];
+            if (entry != null)
             {
-                id = (string)temp["id"];     // 成就Id
-                isUnLock = (int)temp["state"] == 0 ? true : false;    // 解锁状态
+                id = (string)entry["id"];     // 成就Id
+                isUnLock = (int)entry["state"] == 0;    // 解锁状态
                 switch (id)
                 {
                     case "ACHIEVEMENT_ID_1":
